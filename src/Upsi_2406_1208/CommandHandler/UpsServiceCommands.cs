@@ -15,6 +15,7 @@ namespace UpsGen2Lib.Upsi_2406_1208.CommandHandler {
         CMD_UPS_SET_BATT_EEPROM = 37,
         CMD_UPS_GET_BATT_FROM_EEPROM = 38,
         CMD_UPS_GET_COM_MODUL = 39,
+        CMD_SET_UPS_TO_FIRMWARE_FLASH_MODE = 40,
         CMD_UPS_SVC_RESET_SYSTEM = (byte)0xFE,
     }
 }

@@ -1,4 +1,5 @@
 using UpsGen2Lib.BatteryDataStructure.ViewModels;
+using UpsGen2Lib.CommonDevices.Batteries;
 using UpsGen2Lib.CommonDevices.Ltc3350;
 using UpsGen2Lib.Upsi_2406_1208.DataObjects.LpcAdcs;
 using UpsGen2Lib.Upsi_2406_1208.DataObjects.UpsParameter;

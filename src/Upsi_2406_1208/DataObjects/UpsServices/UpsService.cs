@@ -1,5 +1,6 @@
 using System;
 using UpsGen2Lib.CommonDevices.Ltc3350;
+using UpsGen2Lib.Upsi_2406_1208.CommandHandler;
 
 namespace UpsGen2Lib.Upsi_2406_1208.DataObjects.UpsServices
 {
@@ -11,8 +12,8 @@ namespace UpsGen2Lib.Upsi_2406_1208.DataObjects.UpsServices
         /// <summary>
         /// Bounds of the inclusive command cycle in GetNextCommand.
         /// </summary>
-        public readonly Byte FirstCommand = (Byte)UpsServiceCommands.BT_A_SYSTEM_PRESENT;                           //0x11
-        public readonly Byte LastCommand = (Byte)UpsServiceCommands.RESERVED2_COMMAND;                              //0x14
+        public readonly Byte FirstCommand = (Byte)UpsServiceCommands.CMD_UPS_SET_BATTERY_A_PRESENT;                           //0x11
+        public readonly Byte LastCommand = (Byte)UpsServiceCommands.CMD_UPS_SET_CHARGER;                              //0x14
 
         Byte RoundRobinRegisterCounter = 0;
 
