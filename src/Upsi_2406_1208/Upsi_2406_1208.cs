@@ -112,8 +112,8 @@ namespace UpsGen2Lib.Upsi_2406_1208
         }
 
         /// <summary>
-        /// Opens a named port with the same settings, but IsConnected is only cleared on failure
-        /// and never set true here. StartTransfer checks that flag.
+        /// Opens a named port with the same settings; IsConnected follows the port state, as in
+        /// ConnectVcom. StartTransfer checks that flag.
         /// </summary>
         public void ConnectRS232(String portname)
         {
@@ -133,6 +133,8 @@ namespace UpsGen2Lib.Upsi_2406_1208
             try
             {
                 SerialPort.OpenPort();
+                UpsiDataObj.DeviceInformation.IsConnected = SerialPort.IsOpen;
+                UpsiDataObj.DeviceInformation.SerialPort = SerialPort.PortName;
             }
              catch (Exception)
             {
@@ -170,12 +172,12 @@ namespace UpsGen2Lib.Upsi_2406_1208
         }
 
         /// <summary>
-        /// Only the 1-second timer is stopped here; the 10-second timer started by StartTransfer is
-        /// left running.
+        /// Stops both polling timers started by StartTransfer.
         /// </summary>
         public void StopTransfer()
         {
             cmdHandler.Timer_CMD_Stop_1_SecondIntervall();
+            cmdHandler.Timer_CMD_Stop_10_SecondIntervall();
 
             IsRoundRobinActive = false;
         }

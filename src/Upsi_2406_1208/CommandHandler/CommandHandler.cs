@@ -803,11 +803,14 @@ namespace UpsGen2Lib.Upsi_2406_1208.CommandHandler
         }
 
         /// <summary>
-        /// This method is public, so it can also be called directly, apart from the timer.
+        /// This method is public, so it can also be called directly, apart from the timer. Each
+        /// call asks for the next ADC channel, LTC3350 register and service flag in turn.
         /// </summary>
         public void SendCmd_10_SecondIntervall()
         {
-
+            CMD_Send_CommandToUps(UpsCmdDeviceIndex.Cmd_LpcAdcIndex, dataObjects.Adc.GetNextAdcDevice());
+            CMD_Send_CommandToUps(UpsCmdDeviceIndex.Cmd_Ltc3350Index, dataObjects.LTC3350.RoundRobin_GetNextRegister());
+            CMD_Send_CommandToUps(UpsCmdDeviceIndex.Cmd_UpsService, dataObjects.UpsService.GetNextCommand());
         }
         #endregion
 

@@ -159,6 +159,9 @@ namespace UpsGen2Lib.Upsi_2406_1208.DataObjects.UpsParameter
                 case UpsParametersID_R2.UPS_PARA_RELAY_EVENT:
                     SetParameterObject(Relay_Event, data);
                     break;
+                case UpsParametersID_R2.UPS_PARA_RS232_STATIC:
+                    SetParameterObject(RS232_StaticSignal, data);
+                    break;
                 case UpsParametersID_R2.UPS_PARA_POWER_OFF_UPS_SOC:
                     SetParameterObject(PowerOff_SOC, data);
                     break;
