@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.IO.Ports;
+using System.Linq;
 using System.Threading;
 using UpsGen2Lib.Upsi_2406_1208;
 
@@ -51,23 +53,35 @@ namespace UpsGen2Lib.Tests
     }
 
     /// <summary>
-    /// The library connected to one end of a pair, as a program would connect it; the test plays
-    /// the device on the other end with Device.
+    /// The library connected to one end of a pair, as a program would connect it. On the other
+    /// end the test plays the device through Device, or the device stand-in answers and its log
+    /// lands in Frames.
     /// </summary>
     public sealed class Connection : IDisposable
     {
         public PtyPair Pair { get; } = new PtyPair();
         public Upsi_2406_1208.Upsi_2406_1208 Ups { get; } = new Upsi_2406_1208.Upsi_2406_1208();
-        public SerialPort Device { get; }
+        public SerialPort? Device { get; }
+        public ConcurrentQueue<string> Frames { get; } = new ConcurrentQueue<string>();
+        readonly UpsDevice.Device? standIn;
 
-        public Connection(bool openDevice = true)
+        public Connection(bool standIn = false)
         {
-            Device = new SerialPort(Pair.DeviceEnd, 38400) { ReadTimeout = 3000 };
-            if (openDevice)
+            if (standIn)
+                this.standIn = new UpsDevice.Device(Pair.DeviceEnd, Path.Combine(AppContext.BaseDirectory, "ups-values.txt"), Frames.Enqueue);
+            else
+            {
+                Device = new SerialPort(Pair.DeviceEnd, 38400) { ReadTimeout = 3000 };
                 Device.Open();
+            }
             Ups.ConnectVcom(Pair.LibraryEnd);
             Ups.Init();
         }
+
+        /// <summary>
+        /// Waits until the stand-in has received this frame (hex, upper case).
+        /// </summary>
+        public bool Received(string frame) => Wait.Until(() => Frames.Contains("rx " + frame));
 
         /// <summary>
         /// Reads one frame the library sent: start byte, size, then size more bytes.
@@ -86,17 +100,18 @@ namespace UpsGen2Lib.Tests
         {
             byte[] data = new byte[count];
             for (int done = 0; done < count;)
-                done += Device.Read(data, done, count - done);
+                done += Device!.Read(data, done, count - done);
             return data;
         }
 
-        public void Write(params byte[] data) => Device.Write(data, 0, data.Length);
+        public void Write(params byte[] data) => Device!.Write(data, 0, data.Length);
 
         public void Dispose()
         {
             Ups.StopTransfer();
             Ups.DiconnectPort();
-            Device.Close();
+            standIn?.Dispose();
+            Device?.Close();
             Pair.Dispose();
         }
     }
