@@ -97,11 +97,11 @@ namespace UpsGen2Lib.Tests
             using Connection c = new Connection(standIn: true);
 
             c.Ups.cmdHandler.CMD_Set_UpsOutput(true);
-            c.Ups.cmdHandler.CMD_Set_UpsCharger(false);
+            c.Ups.cmdHandler.CMD_Set_UpsCharger(true);
             c.Ups.cmdHandler.CMD_Set_BatteryPresent(true);
 
             Assert.True(c.Received("01040613FF04"));
-            Assert.True(c.Received("010406140004"));
+            Assert.True(c.Received("010406140104"));
             Assert.True(c.Received("010406110104"));
             Assert.True(Wait.Until(() => c.Ups.UpsiDataObj.UpsService.BatteryA_SystemPresent));
             Assert.True(c.Ups.UpsiDataObj.UpsService.UpsOutputEnable);

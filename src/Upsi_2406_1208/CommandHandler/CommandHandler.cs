@@ -658,7 +658,7 @@ namespace UpsGen2Lib.Upsi_2406_1208.CommandHandler
                     break;
                
                 case UpsServiceCommands.CMD_UPS_SET_CHARGER:
-                    dataObjects.UpsService.UpsLoaderEnable = !BitConverter.ToBoolean(myData, 0);
+                    dataObjects.UpsService.UpsLoaderEnable = BitConverter.ToBoolean(myData, 0);
                     break;
 
                 case UpsServiceCommands.CMD_UPS_GET_LOADED_BATT:
