@@ -32,7 +32,8 @@ namespace UpsGen2Lib.Tests
             Assert.True(parameters.Shutdown_Delay.IsEnabled);
 
             parameters.WriteAllParamterFromBinary(Record(UpsParametersID_R2.UPS_PARA_LOAD_SENSOR, 5)
-                .Concat(Record(UpsParametersID_R2.UPS_PARA_MODBUS_BYTE_ORDER, 7)).ToArray());
+                .Concat(Record(UpsParametersID_R2.UPS_PARA_MODBUS_BYTE_ORDER, 7))
+                .Concat(Record(UpsParametersID_R2.UPS_PARA_MODBUS_ADDRESS, 9)[..5]).ToArray());
             Assert.Equal(5, parameters.Load_Sensor.Value);
             Assert.Equal(7, parameters.MODBUS_Byte_Order.Value);
 

@@ -104,9 +104,8 @@ namespace UpsGen2Lib.Upsi_2406_1208.DataObjects.UpsParameter
             int ByteCounter = 0;
             int ParaCounter = 0;
 
-            // Data whose length is not a multiple of StructSize makes the last BlockCopy read past
-            // the end and throw, for example 2.5 structs of data.
-            while (ByteCounter < data.Length)
+            // A trailing part shorter than StructSize, for example of 2.5 structs of data, is not read.
+            while (ByteCounter + StructSize <= data.Length)
             {
                 // Caps the loop at 18 records, matching the length check above; with 17 fields, at
                 // least one record per full packet maps to no field or repeats an ID.
