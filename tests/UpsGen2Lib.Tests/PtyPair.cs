@@ -89,11 +89,7 @@ namespace UpsGen2Lib.Tests
         public byte[] ReadFrame()
         {
             byte[] head = Read(2);
-            byte[] rest = Read(head[1]);
-            byte[] frame = new byte[head.Length + rest.Length];
-            head.CopyTo(frame, 0);
-            rest.CopyTo(frame, head.Length);
-            return frame;
+            return head.Concat(Read(head[1])).ToArray();
         }
 
         public byte[] Read(int count)

@@ -12,8 +12,8 @@ namespace UpsGen2Lib.Upsi_2406_1208.DataObjects.UpsServices
         /// <summary>
         /// Bounds of the inclusive command cycle in GetNextCommand.
         /// </summary>
-        public readonly Byte FirstCommand = (Byte)UpsServiceCommands.CMD_UPS_SET_BATTERY_A_PRESENT;                           //0x11
-        public readonly Byte LastCommand = (Byte)UpsServiceCommands.CMD_UPS_SET_CHARGER;                              //0x14
+        public readonly Byte FirstCommand = (Byte)UpsServiceCommands.CMD_UPS_SET_BATTERY_A_PRESENT;                 //0x11
+        public readonly Byte LastCommand = (Byte)UpsServiceCommands.CMD_UPS_SET_CHARGER;                            //0x14
 
         Byte RoundRobinRegisterCounter = 0;
 
