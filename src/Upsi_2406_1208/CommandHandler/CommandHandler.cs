@@ -29,7 +29,7 @@ namespace UpsGen2Lib.Upsi_2406_1208.CommandHandler
         {
             BinarayCommandGetPacket packet = new();
             // A size of 3 covers only the header bytes, because a request carries no payload.
-            packet.Header.SizeOfPacket = 3;
+            packet.Header.SizeOfPacket = BinaryProtocol.SizeOfBinaryHeader;
             packet.Header.CmdDeviceIndex = (byte)ind;
             packet.Header.Command = command;
 
@@ -45,7 +45,7 @@ namespace UpsGen2Lib.Upsi_2406_1208.CommandHandler
             dataSetPacket.dataPacket.Header.SizeOfPacket =
                                        (byte)(BinaryProtocol.SizeOfBinaryHeader +
                                                (data.Length));
-            dataSetPacket.dataPacket.Header.CmdDeviceIndex = (byte)ind; ;
+            dataSetPacket.dataPacket.Header.CmdDeviceIndex = (byte)ind;
             dataSetPacket.dataPacket.Header.Command = cmd;
             dataSetPacket.dataPacket.Data = data;
             // If no byte stream is built, nothing is sent and the caller gets no signal.
@@ -157,16 +157,15 @@ namespace UpsGen2Lib.Upsi_2406_1208.CommandHandler
             // The hardware field comes before the serial number field, and the receiver expects
             // this order.
             IEnumerable<byte> firstDataChunk = tempHw.Concat(tempSn);
-            byte[] dataChunk;
 
             // 0x01[size: 0x19][Adr.: 0x06][command: 0x23][---HW-String b0-b8---][---SN-string b0-b12---][end: 0x04]
-            dataChunk = (new byte[] { 0x01,
+            byte[] dataChunk = (new byte[] { BinaryProtocol.startByte[0],
                              (byte)((int)StandardMaxDataFieldDimension.MAX_GET_SET_DATA_SERIALNUMBER +
-                                     (int)StandardMaxDataFieldDimension.MAX_GET_SET_DATA_HW_VERSION + 3),
+                                     (int)StandardMaxDataFieldDimension.MAX_GET_SET_DATA_HW_VERSION + BinaryProtocol.SizeOfBinaryHeader),
                              (byte)UpsCmdDeviceIndex.Cmd_UpsService,
                             (byte)UpsCommands.CMD_UPS_SET_HW_AND_SN
                           }).Concat(firstDataChunk)
-                            .Concat(new byte[] { 0x04 }).ToArray();
+                            .Concat(BinaryProtocol.endByte).ToArray();
             comPortTransferHandler.ComInterface.sendBytes(dataChunk, dataChunk.Length);
 #pragma warning restore CS8602
         }
@@ -183,7 +182,7 @@ namespace UpsGen2Lib.Upsi_2406_1208.CommandHandler
         public void CMD_Get_BatteryDataFromI2C(byte i2cAddress,
                                                  ushort memAddress)
         {
-            byte[] resultArray = new byte[]{ 0x01,
+            byte[] resultArray = new byte[]{ BinaryProtocol.startByte[0],
                                               (byte)UpsCmdDeviceIndex.Cmd_UpsService,
                                               0x06, // length of packet for read BatteryEEPROMdata
                                               (byte)UpsServiceCommands.CMD_UPS_GET_BATT_FROM_EEPROM,
@@ -191,8 +190,7 @@ namespace UpsGen2Lib.Upsi_2406_1208.CommandHandler
 
             // BitConverter.GetBytes uses the machine byte order. On little-endian hosts the low
             // byte of memAddress goes first, so 0x0D00 is sent as 0x00, 0x0D.
-            var t3 = resultArray.Concat(BitConverter.GetBytes(memAddress));
-            resultArray = t3.Concat(new byte[] { 0x04 }).ToArray();
+            resultArray = resultArray.Concat(BitConverter.GetBytes(memAddress)).Concat(BinaryProtocol.endByte).ToArray();
 
             comPortTransferHandler.ComInterface.sendBytes(resultArray, resultArray.Length);
         }
@@ -213,13 +211,12 @@ namespace UpsGen2Lib.Upsi_2406_1208.CommandHandler
                 throw new ArgumentOutOfRangeException("data size is to high (>250)");
             }
 
-            byte[] resultArray = new byte[]{ 0x01,
-                                              (byte)(data.Length + 3),
+            byte[] resultArray = new byte[]{ BinaryProtocol.startByte[0],
+                                              (byte)(data.Length + BinaryProtocol.SizeOfBinaryHeader),
                                               (byte)UpsCmdDeviceIndex.Cmd_UpsService,
                                               (byte)UpsServiceCommands.CMD_UPS_SET_BATT_EEPROM};
 
-            var t3 = resultArray.Concat(data);
-            resultArray = t3.Concat(new byte[] { 0x04 }).ToArray();
+            resultArray = resultArray.Concat(data).Concat(BinaryProtocol.endByte).ToArray();
 
             comPortTransferHandler.ComInterface.sendBytes(resultArray, resultArray.Length);
         }
@@ -314,7 +311,7 @@ namespace UpsGen2Lib.Upsi_2406_1208.CommandHandler
 
             for (int i = 0; i < count; i++)
             {
-                packet.Header.SizeOfPacket = 3;
+                packet.Header.SizeOfPacket = BinaryProtocol.SizeOfBinaryHeader;
                 packet.Header.CmdDeviceIndex = arrayCommands[i, 0];
                 packet.Header.Command = arrayCommands[i, 1];
                 byte[] myData = BinaryProtocol.ConvertStructToBytes(packet);
@@ -428,7 +425,6 @@ namespace UpsGen2Lib.Upsi_2406_1208.CommandHandler
             // object.
             if (sender.ComInterface.getByte() != sender.transferPacket.endByte)
             {
-                sender.Error = Errors.INVALID;
                 sender.Error = Errors.INVALID;
                 return;
             }
