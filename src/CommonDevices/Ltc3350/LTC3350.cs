@@ -1,5 +1,4 @@
 using System;
-using System.CodeDom;
 
 namespace UpsGen2Lib.CommonDevices.Ltc3350
 {
@@ -10,7 +9,7 @@ namespace UpsGen2Lib.CommonDevices.Ltc3350
     [Serializable]
     public class LTC3350 : AbstractNotifyPropertyChanged, ICloneable
     {        
-        #region class memberss
+        #region class members
 
         /// <summary>
         /// Bus address of the chip; the byte value is used as given.
@@ -356,79 +355,79 @@ namespace UpsGen2Lib.CommonDevices.Ltc3350
                     break;
 
                 case Ltc3350Registers.CAPACITANCE_ESR_PERIOD:
-                    CapacitanceAndEsrMeasPeriod = (UInt16)BitConverter.ToUInt16(rawValue, 0);
+                    CapacitanceAndEsrMeasPeriod = BitConverter.ToUInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.VCAP_DAC_REFERENCE:
-                    VcapVoltageReferencDacSetting = (UInt16)BitConverter.ToUInt16(rawValue, 0);
+                    VcapVoltageReferencDacSetting = BitConverter.ToUInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.CAP_VOLTAGE_SHUNT_SETTING:
-                    VshuntCapacitorVoltageSetting = (UInt16)BitConverter.ToUInt16(rawValue, 0);
+                    VshuntCapacitorVoltageSetting = BitConverter.ToUInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.CAP_UNDERVOLTAGE_ALARM_LEVEL:
-                    CapacitorUndervoltageLevel = (UInt16)BitConverter.ToUInt16(rawValue, 0);
+                    CapacitorUndervoltageLevel = BitConverter.ToUInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.CAP_OVERVOLTAGE_ALARM_LEVEL:
-                    CapacitorOvervoltageLevel = (UInt16)BitConverter.ToUInt16(rawValue, 0);
+                    CapacitorOvervoltageLevel = BitConverter.ToUInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.GPI_UNDERVOLTAGE_ALARM_LEVEL:
-                    GpiUndervoltageLevel = (UInt16)BitConverter.ToUInt16(rawValue, 0);
+                    GpiUndervoltageLevel = BitConverter.ToUInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.GPI_OVERVOLTAGE_ALARM_LEVEL:
-                    GpiOvervoltageLevel = (UInt16)BitConverter.ToUInt16(rawValue, 0);
+                    GpiOvervoltageLevel = BitConverter.ToUInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.VIN_UNDERVOLTAGE_ALARM_LEVEL:
-                    VinUndervoltageLevel = (UInt16)BitConverter.ToUInt16(rawValue, 0);
+                    VinUndervoltageLevel = BitConverter.ToUInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.VIN_OVERVOLTAGE_ALARM_LEVEL:
-                    VinOvervoltageLevel = (UInt16)BitConverter.ToUInt16(rawValue, 0);
+                    VinOvervoltageLevel = BitConverter.ToUInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.VCAP_UNDERVOLTAGE_ALARM_LEVEL:
-                    VcapUndervoltageLevel = (UInt16)BitConverter.ToUInt16(rawValue, 0);
+                    VcapUndervoltageLevel = BitConverter.ToUInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.VCAP_OVERVOLTAGE_ALARM_LEVEL:
-                    VcapOvervoltageLevel = (UInt16)BitConverter.ToUInt16(rawValue, 0);
+                    VcapOvervoltageLevel = BitConverter.ToUInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.VOUT_UNDERVOLTAGE_ALARM_LEVEL:
-                    VoutUndervoltageLevel = (UInt16)BitConverter.ToUInt16(rawValue, 0);
+                    VoutUndervoltageLevel = BitConverter.ToUInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.VOUT_OVERVOLTAGE_ALARM_LEVEL:
-                    VoutOvervoltageLevel = (UInt16)BitConverter.ToUInt16(rawValue, 0);
+                    VoutOvervoltageLevel = BitConverter.ToUInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.INPUT_OVERCURRENT_ALARM_LEVEL:
-                    InputOvercurrentLevel = (UInt16)BitConverter.ToUInt16(rawValue, 0);
+                    InputOvercurrentLevel = BitConverter.ToUInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.CHARGE_UNDERCURRENT_ALARM_LEVEL:
-                    ChargeUndercurrentLevel = (UInt16)BitConverter.ToUInt16(rawValue, 0);
+                    ChargeUndercurrentLevel = BitConverter.ToUInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.DIE_TEMPERATURE_COLD_ALARM_LEVEL:
-                    DieTemperaturColdLevel = (UInt16)BitConverter.ToUInt16(rawValue, 0);
+                    DieTemperaturColdLevel = BitConverter.ToUInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.DIE_TEMPERATURE_HOT_ALARM_LEVEL:
-                    DieTemperatureHotLevel = (UInt16)BitConverter.ToUInt16(rawValue, 0);
+                    DieTemperatureHotLevel = BitConverter.ToUInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.ESR_HIGH_ALARM_LEVEL:
-                    EsrHighLevel = (UInt16)BitConverter.ToUInt16(rawValue, 0);
+                    EsrHighLevel = BitConverter.ToUInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.CAPACITANCE_LOW_ALARM_LEVEL:
-                    CapacitanceLowLevel = (UInt16)BitConverter.ToUInt16(rawValue, 0);
+                    CapacitanceLowLevel = BitConverter.ToUInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.CONTROL_REGISTER:
@@ -436,7 +435,7 @@ namespace UpsGen2Lib.CommonDevices.Ltc3350
                     break;
 
                 case Ltc3350Registers.NUMBER_OF_CAPS_CONFIGURED:
-                    NumberOfCapacitorsInstalled = (UInt16)BitConverter.ToUInt16(rawValue, 0);
+                    NumberOfCapacitorsInstalled = BitConverter.ToUInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.CHARGER_STATUS_REGISTER:
@@ -453,56 +452,56 @@ namespace UpsGen2Lib.CommonDevices.Ltc3350
 
                 case Ltc3350Registers.MEASURED_CAPACITANCE_VALUE:
                     // Four bytes here, unlike every other register.
-                    MeasuredCapacitorStackCapacitance = (UInt32)BitConverter.ToUInt32(rawValue, 0);
+                    MeasuredCapacitorStackCapacitance = BitConverter.ToUInt32(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.MEASURED_ESR_VALUE:
-                    MeasuredCapacitorEsr = (UInt16)BitConverter.ToUInt16(rawValue, 0);
+                    MeasuredCapacitorEsr = BitConverter.ToUInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.CAP1_VOLTAGE_VALUE:
                     // Readings are decoded as signed, so a word of 0xFFFF gives -1, not 65535.
-                    MeasuredCap1Voltage = (Int16)BitConverter.ToInt16(rawValue, 0);
+                    MeasuredCap1Voltage = BitConverter.ToInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.CAP2_VOLTAGE_VALUE:
-                    MeasuredCap2Voltage = (Int16)BitConverter.ToInt16(rawValue, 0);
+                    MeasuredCap2Voltage = BitConverter.ToInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.CAP3_VOLTAGE_VALUE:
-                    MeasuredCap3Voltage = (Int16)BitConverter.ToInt16(rawValue, 0);
+                    MeasuredCap3Voltage = BitConverter.ToInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.CAP4_VOLTAGE_VALUE:
-                    MeasuredCap4Voltage = (Int16)BitConverter.ToInt16(rawValue, 0);
+                    MeasuredCap4Voltage = BitConverter.ToInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.GPI_VOLTAGE_VALUE:
-                    MeasuredGpiVoltage = (Int16)BitConverter.ToInt16(rawValue, 0);
+                    MeasuredGpiVoltage = BitConverter.ToInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.VIN_VOLTAGE_VALUE:
-                    MeasuredVinVoltage = (Int16)BitConverter.ToInt16(rawValue, 0);
+                    MeasuredVinVoltage = BitConverter.ToInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.VCAP_VOLTAGE_VALUE:
-                    MeasuredVcapVoltage = (Int16)BitConverter.ToInt16(rawValue, 0);
+                    MeasuredVcapVoltage = BitConverter.ToInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.VOUT_VOLTAGE_VALUE:
-                    MeasuredVoutVoltage = (Int16)BitConverter.ToInt16(rawValue, 0);
+                    MeasuredVoutVoltage = BitConverter.ToInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.IN_CURRENT_VALUE:
-                    MeasuredInputCurrent = (Int16)BitConverter.ToInt16(rawValue, 0);
+                    MeasuredInputCurrent = BitConverter.ToInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.CHARGE_CURRENT_VALUE:
-                    MeasuredChargeCurrent = (Int16)BitConverter.ToInt16(rawValue, 0);
+                    MeasuredChargeCurrent = BitConverter.ToInt16(rawValue, 0);
                     break;
 
                 case Ltc3350Registers.DIE_TEMPERATUR_VALUE:
-                    MeasuredDieTemperature = (Int16)BitConverter.ToInt16(rawValue, 0);
+                    MeasuredDieTemperature = BitConverter.ToInt16(rawValue, 0);
                     break;
 
                 // Reserved registers carry no data and are accepted without any effect.
