@@ -1,5 +1,3 @@
-using System.Xml.Serialization;
-
 namespace UpsGen2Lib.BatteryDataStructure.ViewModels;
 
 /// <summary>

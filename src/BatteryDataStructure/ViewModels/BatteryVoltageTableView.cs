@@ -121,7 +121,6 @@ public class BatteryVoltageTableView : AbstractNotifyPropertyChanged
         _voltage_40 = volatge_40;
         _voltage_50 = voltage_50;
         _voltage_60 = voltage_60;
-        _voltage_60 = voltage_60;
         _voltage_70 = voltage_70;
         _voltage_80 = voltage_80;
         _voltage_90 = voltage_90;

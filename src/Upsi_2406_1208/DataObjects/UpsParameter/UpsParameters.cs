@@ -97,7 +97,7 @@ namespace UpsGen2Lib.Upsi_2406_1208.DataObjects.UpsParameter
 
 
             // Pruefen ob die Byteanzahl der Struckture entspricht
-            if (data.Length > (18 * StructSize))
+            if (data.Length > ((int)UpsParametersID_R2.UPS_PARA_SIZE_OF_LIST * StructSize))
                 return;
 
 
@@ -109,11 +109,11 @@ namespace UpsGen2Lib.Upsi_2406_1208.DataObjects.UpsParameter
             {
                 // Caps the loop at 18 records, matching the length check above; with 17 fields, at
                 // least one record per full packet maps to no field or repeats an ID.
-                if (ParaCounter == 18)
+                if (ParaCounter == (int)UpsParametersID_R2.UPS_PARA_SIZE_OF_LIST)
                     break;
 
-                // Slices are read back to back from offset 0; with a 12-byte struct, record n
-                // starts at byte 12 * n.
+                // Slices are read back to back from offset 0; with a 10-byte struct, record n
+                // starts at byte 10 * n.
                 System.Buffer.BlockCopy(data, ByteCounter, myByteStruct, 0, StructSize);
                 WriteStructToField(BinaryProtocol.ConvertBytesToStruct<UpsParameterStruct>(myByteStruct));
 

@@ -1,5 +1,4 @@
 using System;
-using UpsGen2Lib.CommonDevices.Ltc3350;
 using UpsGen2Lib.Upsi_2406_1208.CommandHandler;
 
 namespace UpsGen2Lib.Upsi_2406_1208.DataObjects.UpsServices
